@@ -47,8 +47,7 @@ static void Ad(int loadtype, int rotation, int orientation, decimal seconds)
     int natural = ad.GetDeviceDefaultOrientation();
     Console.WriteLine("natural orientation: " + (natural == advertisement.LANDSCAPE ? "LANDSCAPE" : "PORTRAIT") + " (" + natural + ")");
     Engine.Call(ad, "Start");
-    while (GameClock.time < seconds)
-        Engine.Frame(ad);
+    Engine.RunUntil(ad, seconds);
 }
 
 public static class Engine
@@ -67,6 +66,13 @@ public static class Engine
         GameClock.time += FrameTime;
         Call(script, "Update");
         script.ResumeDueCoroutines();
+    }
+
+    // Frames until the game clock reaches the given time.
+    public static void RunUntil(MonoBehaviour script, decimal seconds)
+    {
+        while (GameClock.time < seconds)
+            Frame(script);
     }
 
     // A player with move, whose modelList holds two blank tile models (no art here).

@@ -91,20 +91,14 @@ public class AdTests
         return ad;
     }
 
-    private static void RunUntil(advertisement ad, decimal seconds)
-    {
-        while (GameClock.time < seconds)
-            Engine.Frame(ad);
-    }
-
     [Fact]
     public void AdLoadsAfterADelayOnANaturallyPortraitDevice()
     {
         advertisement ad = Started(2, 0, 1);
 
-        RunUntil(ad, 0.1m);
+        Engine.RunUntil(ad, 0.1m);
         Assert.Equal(0, AdsHandler.Instance.loads);
-        RunUntil(ad, 1m);
+        Engine.RunUntil(ad, 1m);
         Assert.Equal(1, AdsHandler.Instance.loads);
     }
 
@@ -113,7 +107,7 @@ public class AdTests
     [InlineData(2, 0, 2)] // naturally landscape
     public void NoAdLoads(int loadtype, int rotation, int orientation)
     {
-        RunUntil(Started(loadtype, rotation, orientation), 1m);
+        Engine.RunUntil(Started(loadtype, rotation, orientation), 1m);
 
         Assert.Equal(0, AdsHandler.Instance.loads);
     }
@@ -123,9 +117,9 @@ public class AdTests
     {
         advertisement ad = Started(0, 0, 1);
 
-        RunUntil(ad, 8m);
+        Engine.RunUntil(ad, 8m);
         Assert.Equal(0, AdmobAd.Instance().bannersDestroyed);
-        RunUntil(ad, 9m);
+        Engine.RunUntil(ad, 9m);
         Assert.Equal(10, AdmobAd.Instance().bannersDestroyed);
     }
 
