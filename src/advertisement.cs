@@ -92,7 +92,9 @@ public class advertisement : MonoBehaviour {
             }
         }
 
-        int rotation = mWindowManager.Call<AndroidJavaObject>("getDefaultDisplay").Call<int>("getRotation"); // Surface.
+        int rotation;
+        using (AndroidJavaObject display = mWindowManager.Call<AndroidJavaObject>("getDefaultDisplay"))
+            rotation = display.Call<int>("getRotation"); // Surface.
         int orientation = mConfig.Get<int>("orientation"); // Configuration.
 
         // Rotation 0 or 180 with a landscape configuration, or 90 or 270 with a portrait one,

@@ -1,7 +1,8 @@
 // Stand-in for the Android device behind Unity's Android bridge, not a device: the current activity,
 // its window manager's display and its resources' configuration answer the calls that src/ makes, from
 // the display rotation (Surface, 0-3) and configuration orientation (1 portrait, 2 landscape) that the
-// host sets on AndroidDevice.
+// host sets on AndroidDevice. Each object holds a Java reference, counted in AndroidDevice.references
+// until it is disposed.
 using System;
 
 namespace UnityEngine
@@ -10,6 +11,7 @@ namespace UnityEngine
     {
         public static int rotation;
         public static int orientation = 1;
+        public static int references;
     }
 
     public class AndroidJavaObject : IDisposable
@@ -19,6 +21,7 @@ namespace UnityEngine
         public AndroidJavaObject(string kind)
         {
             this.kind = kind;
+            AndroidDevice.references++;
         }
 
         public T Call<T>(string methodName, params object[] args)
@@ -50,6 +53,7 @@ namespace UnityEngine
 
         public void Dispose()
         {
+            AndroidDevice.references--;
         }
     }
 

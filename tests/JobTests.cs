@@ -117,7 +117,10 @@ public class AdTests
     {
         advertisement ad = Started(0, 0, 1);
 
+        Engine.RunUntil(ad, 0.1m);
+        int references = AndroidDevice.references;
         Engine.RunUntil(ad, 8m);
+        Assert.Equal(references, AndroidDevice.references);
         Assert.Equal(0, AdmobAd.Instance().bannersDestroyed);
         Engine.RunUntil(ad, 9m);
         Assert.Equal(10, AdmobAd.Instance().bannersDestroyed);
