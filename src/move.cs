@@ -18,7 +18,7 @@ public class move : MonoBehaviour
     {		
         Shader.WarmupAllShaders();
 
-        StartCoroutine(CreatMap());
+        StartCoroutine(CreateMap());
     }
 
     // Update is called once per frame
@@ -39,13 +39,13 @@ public class move : MonoBehaviour
 
         if (nowX != oldX || nowZ != oldZ)
         {
-            StartCoroutine(CreatMap());
+            StartCoroutine(CreateMap());
             oldX = nowX;
             oldZ = nowZ;
         }
     }
 
-    IEnumerator CreatMap()
+    IEnumerator CreateMap()
     {
         //外圈1
         int mX = nowX;
