@@ -52,7 +52,7 @@ public class advertisement : MonoBehaviour {
 
         }
         else
-            StartCoroutine(loadsecad(0.2f));
+            StartCoroutine(LoadAdAfter(0.2f));
 
         loadagain = 0;
     }
@@ -64,16 +64,16 @@ public class advertisement : MonoBehaviour {
         // banner removal each frame.
         if (loadtype == 0)
             if (GetDeviceDefaultOrientation() == 0)
-            StartCoroutine(MyLoadLevel(8f));
+            StartCoroutine(DestroyBannerAfter(8f));
     }
 
-    private IEnumerator loadsecad(float delay)
+    private IEnumerator LoadAdAfter(float delay)
     {
         yield return new WaitForSeconds(delay);
             AdsHandler.Instance.LoadAd();
     }
 
-    private IEnumerator MyLoadLevel(float delay)
+    private IEnumerator DestroyBannerAfter(float delay)
     {
         yield return new WaitForSeconds(delay);
         AdmobAd.Instance().DestroyBannerAd();
