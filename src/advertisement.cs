@@ -42,12 +42,12 @@ public class advertisement : MonoBehaviour {
 
         else if (loadtype == 1)
         {
-            if (GetDeviceDefaultOrientation() > 0) { }
+            if (GetDeviceDefaultOrientation() > PORTRAIT) { }
 
 
         }
 
-        else if (loadtype == 3 || GetDeviceDefaultOrientation() > 0)
+        else if (loadtype == 3 || GetDeviceDefaultOrientation() > PORTRAIT)
         {
 
         }
@@ -63,7 +63,7 @@ public class advertisement : MonoBehaviour {
         // This runs every frame, so in mode 0 a naturally portrait device starts a new delayed
         // banner removal each frame.
         if (loadtype == 0)
-            if (GetDeviceDefaultOrientation() == 0)
+            if (GetDeviceDefaultOrientation() == PORTRAIT)
             StartCoroutine(DestroyBannerAfter(8f));
     }
 
