@@ -52,7 +52,7 @@ public class move : MonoBehaviour
         int mZ = nowZ;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 2)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 2)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -60,7 +60,7 @@ public class move : MonoBehaviour
         mX = nowX + 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 2)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 2)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -68,7 +68,7 @@ public class move : MonoBehaviour
         mX = nowX + 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 2)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 2)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -76,7 +76,7 @@ public class move : MonoBehaviour
         mX = nowX - 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 2)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 2)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -84,7 +84,7 @@ public class move : MonoBehaviour
         mX = nowX - 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 2)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 2)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -93,7 +93,7 @@ public class move : MonoBehaviour
         mZ = nowZ + 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -101,7 +101,7 @@ public class move : MonoBehaviour
         mX = nowX + 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -109,7 +109,7 @@ public class move : MonoBehaviour
         mX = nowX + 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -117,7 +117,7 @@ public class move : MonoBehaviour
         mX = nowX - 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -125,7 +125,7 @@ public class move : MonoBehaviour
         mX = nowX - 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -134,7 +134,7 @@ public class move : MonoBehaviour
         mZ = nowZ + 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -142,7 +142,7 @@ public class move : MonoBehaviour
         mX = nowX + 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -150,7 +150,7 @@ public class move : MonoBehaviour
         mX = nowX + 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -158,7 +158,7 @@ public class move : MonoBehaviour
         mX = nowX - 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -166,7 +166,7 @@ public class move : MonoBehaviour
         mX = nowX - 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -175,7 +175,7 @@ public class move : MonoBehaviour
         mZ = nowZ - 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -183,7 +183,7 @@ public class move : MonoBehaviour
         mX = nowX + 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -191,7 +191,7 @@ public class move : MonoBehaviour
         mX = nowX + 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -199,7 +199,7 @@ public class move : MonoBehaviour
         mX = nowX - 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -207,7 +207,7 @@ public class move : MonoBehaviour
         mX = nowX - 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -216,7 +216,7 @@ public class move : MonoBehaviour
         mZ = nowZ - 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -224,7 +224,7 @@ public class move : MonoBehaviour
         mX = nowX + 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -232,7 +232,7 @@ public class move : MonoBehaviour
         mX = nowX + 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -240,7 +240,7 @@ public class move : MonoBehaviour
         mX = nowX - 1;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }
@@ -248,7 +248,7 @@ public class move : MonoBehaviour
         mX = nowX - 2;
         if (!map.Contains("X" + mX + "Y" + mZ))
         {
-            GameObject mMapKuai = (GameObject)Instantiate(modelList[Random.Range(0, 1)]);
+            GameObject mMapKuai = Instantiate(modelList[Random.Range(0, 1)]);
             mMapKuai.transform.position = new Vector3(600 * mX, 0, 600 * mZ);
             map.Add("X" + mX + "Y" + mZ, mMapKuai);
         }

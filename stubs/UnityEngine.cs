@@ -8,13 +8,13 @@ namespace UnityEngine
 {
     public class Object
     {
-        // A copy of the GameObject, with its own Transform.
-        public static Object Instantiate(Object original)
+        // A copy of the GameObject, with its own Transform, of the original's type.
+        public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject model = (GameObject)original;
+            GameObject model = original as GameObject;
             GameObject copy = new GameObject(model.name);
             copy.transform.position = model.transform.position;
-            return copy;
+            return (T)(Object)copy;
         }
     }
 
