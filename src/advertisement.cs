@@ -85,10 +85,10 @@ public class advertisement : MonoBehaviour {
         // The Java objects are fetched once and reused on later calls.
         if (mWindowManager == null || mConfig == null)
         {
-            using (AndroidJavaObject actmobile = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                mWindowManager = actmobile.Call<AndroidJavaObject>("getSystemService", "window");
-                mConfig = actmobile.Call<AndroidJavaObject>("getResources").Call<AndroidJavaObject>("getConfiguration");
+                mWindowManager = activity.Call<AndroidJavaObject>("getSystemService", "window");
+                mConfig = activity.Call<AndroidJavaObject>("getResources").Call<AndroidJavaObject>("getConfiguration");
             }
         }
 
